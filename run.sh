@@ -3,6 +3,11 @@
 # bash run.sh start  installs what is missing, builds, and starts the program with the SQL Server stand-in
 set -euo pipefail
 cd "$(dirname "$0")"
+case "${1:-}" in
+    test) project=tests port=14330 ;;
+    start) project=src port=1433 ;;
+    *) echo "usage: bash run.sh test|start" >&2; exit 2 ;;
+esac
 
 packages="mono-devel xvfb xauth fonts-droid-fallback"
 missing=$(for p in $packages; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
@@ -12,10 +17,9 @@ if [ -n "$missing" ]; then
 fi
 
 dotnet build stubs/SqlServer
-dotnet build tests
+dotnet build "$project"
 
 # The SQL Server stand-in, with the sample tables; it is stopped when this script ends.
-port=$([ "${1:-}" = test ] && echo 14330 || echo 1433)
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll stubs/SqlServer/sample.sql "$port" &
 standin=$!
 trap 'kill $standin 2>/dev/null || true' EXIT
@@ -23,10 +27,10 @@ until (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; do kill -0 $standin; sle
 
 # Form1 joins its paths with backslashes; stubs/ holds the explorer.exe stand-in.
 export MONO_IOMAP=all PATH="$PWD/stubs:$PATH"
-xvfb="xvfb-run -a -s '-screen 0 1024x768x24'"
-case "${1:-}" in
-    test) eval "$xvfb" dotnet test tests --no-build ;;
-    start) if [ -n "${DISPLAY:-}" ]; then xvfb=""; fi
-           eval "$xvfb" mono "'src/bin/Debug/net48/Model代码生成器.exe'" ;;
-    *) echo "usage: bash run.sh test|start" >&2; exit 2 ;;
-esac
+xvfb=(xvfb-run -a -s "-screen 0 1024x768x24")
+if [ "$1" = test ]; then
+    "${xvfb[@]}" dotnet test tests --no-build
+else
+    if [ -n "${DISPLAY:-}" ]; then xvfb=(); fi
+    "${xvfb[@]}" mono src/bin/Debug/net48/Model代码生成器.exe
+fi
