@@ -115,7 +115,10 @@ class TdsSession(TcpClient client, Database database)
                     {
                         case PreLogin: reply.PreLogin(); break;
                         case Login7: reply.LoginAck(); break;
-                        case SqlBatch: Answer(reply, Encoding.Unicode.GetString(body, SkipHeaders(body), body.Length - SkipHeaders(body)), [], false); break;
+                        case SqlBatch:
+                            int start = SkipHeaders(body);
+                            Answer(reply, Encoding.Unicode.GetString(body, start, body.Length - start), [], false);
+                            break;
                         case Rpc: AnswerRpc(reply, body); break;
                         case Attention: reply.Done(0xFD, DoneAttention, 0); break;
                         default: continue;
