@@ -34,11 +34,17 @@ namespace Model代码生成器.Tests
             return File.ReadAllText(Path.Combine(folder, path));
         }
 
-        /// <summary>Connects to the stand-in and checks its tables, as a user does before generating.</summary>
-        void ConnectAndCheckAllTables()
+        /// <summary>Presses 连接 with the stand-in's connection string; no message box may show.</summary>
+        void ConnectToStandIn()
         {
             Get<TextBox>(form, "txtConnStr").Text = StandIn;
             Assert.Empty(Click(Get<Button>(form, "btnConnect")));
+        }
+
+        /// <summary>Connects to the stand-in and checks its tables, as a user does before generating.</summary>
+        void ConnectAndCheckAllTables()
+        {
+            ConnectToStandIn();
             var tables = Get<CheckedListBox>(form, "clbTables");
             for (int i = 0; i < tables.Items.Count; i++) tables.SetItemChecked(i, true);
         }
@@ -69,8 +75,7 @@ namespace Model代码生成器.Tests
         [Fact]
         public void Connect_ListsTheTablesOfTheDatabase()
         {
-            Get<TextBox>(form, "txtConnStr").Text = StandIn;
-            Assert.Empty(Click(Get<Button>(form, "btnConnect")));
+            ConnectToStandIn();
             Assert.Equal(new[] { "Customer", "Product" }, Get<CheckedListBox>(form, "clbTables").Items.Cast<string>());
         }
 
