@@ -1,14 +1,16 @@
 // A stand-in for SQL Server, not SQL Server itself. It listens on 127.0.0.1 and speaks the small
 // part of TDS 7.4 that Mono's System.Data.SqlClient uses: PRELOGIN without encryption, LOGIN7 (any
-// login is accepted), SQL batches and RPC sp_executesql with nvarchar parameters. Every statement
-// goes to one in-memory SQLite database, shared by all connections, that also answers
-// INFORMATION_SCHEMA.TABLES and INFORMATION_SCHEMA.COLUMNS for the user's own tables.
+// login is accepted), SQL batches and RPC sp_executesql with nvarchar, int, bit, datetime, decimal
+// and uniqueidentifier parameters. Every statement goes to one in-memory SQLite database, shared by
+// all connections, that also answers INFORMATION_SCHEMA.TABLES and INFORMATION_SCHEMA.COLUMNS for
+// the user's own tables.
 // Usage: dotnet run -- [script.sql] [port]   (port 1433 unless one is given)
 using System.Buffers.Binary;
 using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
 int port = 1433;
@@ -38,11 +40,17 @@ class Database
     public Database()
     {
         connection.Open();
-        // SQL Server reports the bare type name: nvarchar(50) gives nvarchar, int IDENTITY(1,1) int.
-        connection.CreateFunction("data_type", (string type) => type.Split(' ', '(')[0].ToLowerInvariant());
+        connection.CreateFunction("data_type", (string type) => DataType(type));
         Run("ATTACH DATABASE ':memory:' AS INFORMATION_SCHEMA;"
             + "CREATE TABLE INFORMATION_SCHEMA.TABLES (TABLE_NAME TEXT, TABLE_TYPE TEXT);"
-            + "CREATE TABLE INFORMATION_SCHEMA.COLUMNS (TABLE_NAME TEXT, COLUMN_NAME TEXT, ORDINAL_POSITION INTEGER, DATA_TYPE TEXT);");
+            + "CREATE TABLE INFORMATION_SCHEMA.COLUMNS (TABLE_NAME TEXT, COLUMN_NAME TEXT, ORDINAL_POSITION INTEGER, DATA_TYPE TEXT, IS_NULLABLE TEXT);");
+    }
+
+    /// <summary>SQL Server reports the bare type name: nvarchar(50) gives nvarchar, INTEGER int.</summary>
+    public static string DataType(string type)
+    {
+        string name = type.Split(' ', '(')[0].ToLowerInvariant();
+        return name == "integer" ? "int" : name;
     }
 
     void Run(string sql)
@@ -53,7 +61,7 @@ class Database
     }
 
     /// <summary>Runs the SQL with its parameters bound by name; returns its result sets and the rows it changed.</summary>
-    public (List<ResultSet> Results, int RowsAffected) Execute(string sql, List<(string Name, string? Value)> parameters)
+    public (List<ResultSet> Results, int RowsAffected) Execute(string sql, List<(string Name, object? Value)> parameters)
     {
         lock (connection)
         {
@@ -61,20 +69,25 @@ class Database
             Run("DELETE FROM INFORMATION_SCHEMA.TABLES; DELETE FROM INFORMATION_SCHEMA.COLUMNS;"
                 + "INSERT INTO INFORMATION_SCHEMA.TABLES SELECT name, CASE type WHEN 'view' THEN 'VIEW' ELSE 'BASE TABLE' END"
                 + " FROM main.sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite\\_%' ESCAPE '\\';"
-                + "INSERT INTO INFORMATION_SCHEMA.COLUMNS SELECT t.TABLE_NAME, c.name, c.cid + 1, data_type(c.type)"
+                + "INSERT INTO INFORMATION_SCHEMA.COLUMNS SELECT t.TABLE_NAME, c.name, c.cid + 1, data_type(c.type),"
+                + " CASE WHEN c.\"notnull\" OR c.pk THEN 'NO' ELSE 'YES' END"
                 + " FROM INFORMATION_SCHEMA.TABLES t, pragma_table_info(t.TABLE_NAME, 'main') c;");
             using var command = connection.CreateCommand();
-            command.CommandText = sql;
+            // An int IDENTITY key numbers itself as SQLite's INTEGER PRIMARY KEY does, and @@identity,
+            // the last identity value inserted, is SQLite's last_insert_rowid().
+            sql = Regex.Replace(sql, @"\bint\s+IDENTITY\s*(\(\s*\d+\s*,\s*\d+\s*\))?\s+PRIMARY\s+KEY", "INTEGER PRIMARY KEY", RegexOptions.IgnoreCase);
+            command.CommandText = sql.Replace("@@identity", "last_insert_rowid()", StringComparison.OrdinalIgnoreCase);
             foreach (var (name, value) in parameters)
             {
-                command.Parameters.AddWithValue(name, (object?)value ?? DBNull.Value);
+                command.Parameters.AddWithValue(name, value ?? DBNull.Value);
             }
             var results = new List<ResultSet>();
             using var reader = command.ExecuteReader();
             do
             {
                 if (reader.FieldCount == 0) continue;
-                var set = new ResultSet(Enumerable.Range(0, reader.FieldCount).Select(reader.GetName).ToList());
+                var set = new ResultSet(Enumerable.Range(0, reader.FieldCount).Select(reader.GetName).ToList(),
+                    Enumerable.Range(0, reader.FieldCount).Select(i => DataType(reader.GetDataTypeName(i))).ToList());
                 while (reader.Read())
                 {
                     var row = new object?[reader.FieldCount];
@@ -88,7 +101,8 @@ class Database
     }
 }
 
-record ResultSet(List<string> Columns)
+/// <summary>The columns' names and declared types, and the rows.</summary>
+record ResultSet(List<string> Columns, List<string> Types)
 {
     public List<object?[]> Rows { get; } = [];
 }
@@ -167,7 +181,7 @@ class TdsSession(TcpClient client, Database database)
     /// <summary>Batches and RPCs start with ALL_HEADERS, whose 4-byte length includes itself.</summary>
     static int SkipHeaders(byte[] body) => (int)BinaryPrimitives.ReadUInt32LittleEndian(body);
 
-    /// <summary>sp_executesql: the statement, its declarations, then one nvarchar value a parameter.</summary>
+    /// <summary>sp_executesql: the statement, its declarations, then one value a parameter.</summary>
     void AnswerRpc(Reply reply, byte[] body)
     {
         var reader = new BinaryReader(new MemoryStream(body));
@@ -175,22 +189,61 @@ class TdsSession(TcpClient client, Database database)
         ushort nameLength = reader.ReadUInt16();
         if (nameLength == 0xFFFF) reader.ReadUInt16(); else reader.ReadBytes(nameLength * 2);
         reader.ReadUInt16();
-        var values = new List<(string Name, string? Value)>();
+        var values = new List<(string Name, object? Value)>();
         while (reader.BaseStream.Position < body.Length)
         {
             string name = Encoding.Unicode.GetString(reader.ReadBytes(reader.ReadByte() * 2));
-            reader.ReadByte();
-            byte type = reader.ReadByte();
-            if (type != 0xE7)
+            // A parameter whose value is null in the client comes with status 0x02, "default value";
+            // a parameter of sp_executesql has no default, so SQL Server refuses the statement.
+            if ((reader.ReadByte() & 0x02) != 0)
             {
-                reply.Error($"The stand-in takes nvarchar parameters only, not type 0x{type:X2}.");
+                reply.Error($"The parameterized query '({values[1].Value}){values[0].Value}' expects the parameter '{name}', which was not supplied.");
                 return;
             }
-            ushort maxLength = reader.ReadUInt16();
-            reader.ReadBytes(5);
-            values.Add((name, maxLength == 0xFFFF ? ReadPlp(reader) : ReadNVarChar(reader)));
+            byte type = reader.ReadByte();
+            if (type == 0xE7)
+            {
+                ushort maxLength = reader.ReadUInt16();
+                reader.ReadBytes(5);
+                values.Add((name, maxLength == 0xFFFF ? ReadPlp(reader) : ReadNVarChar(reader)));
+            }
+            else if (type is 0x26 or 0x68 or 0x6F or 0x24 or 0x6A or 0x6C)
+            {
+                // TYPE_INFO: the maximum length, and for decimal and numeric the precision and scale.
+                byte scale = reader.ReadBytes(type is 0x6A or 0x6C ? 3 : 1)[^1];
+                values.Add((name, ReadFixed(type, reader.ReadBytes(reader.ReadByte()), scale)));
+            }
+            else
+            {
+                reply.Error($"The stand-in does not take parameters of type 0x{type:X2}.");
+                return;
+            }
         }
-        Answer(reply, values[0].Value ?? "", values.Skip(2).ToList(), true);
+        Answer(reply, (string?)values[0].Value ?? "", values.Skip(2).ToList(), true);
+    }
+
+    /// <summary>An INTN, BITN, DATETIMEN, GUID or DECIMALN/NUMERICN value; one of no bytes is NULL.</summary>
+    static object? ReadFixed(byte type, byte[] data, byte scale)
+    {
+        if (data.Length == 0) return null;
+        switch (type)
+        {
+            case 0x26:
+                return data.Length switch { 1 => data[0], 2 => BitConverter.ToInt16(data), 4 => BitConverter.ToInt32(data), _ => BitConverter.ToInt64(data) };
+            case 0x68:
+                return (long)data[0];
+            case 0x24:
+                return new Guid(data).ToString();
+            case 0x6F:
+                // Days since 1900-01-01, then three-hundredths of a second since midnight.
+                return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(data)).AddMilliseconds(BitConverter.ToUInt32(data, 4) * 10 / 3.0)
+                    .ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+            default:
+                // A sign byte (1 positive, 0 negative), then the unscaled value, little-endian.
+                var bits = new int[4];
+                Buffer.BlockCopy(data, 1, bits, 0, Math.Min(12, data.Length - 1));
+                return new decimal(bits[0], bits[1], bits[2], data[0] == 0, scale);
+        }
     }
 
     static string? ReadNVarChar(BinaryReader reader)
@@ -210,7 +263,7 @@ class TdsSession(TcpClient client, Database database)
         return Encoding.Unicode.GetString(text.ToArray());
     }
 
-    void Answer(Reply reply, string sql, List<(string Name, string? Value)> parameters, bool rpc)
+    void Answer(Reply reply, string sql, List<(string Name, object? Value)> parameters, bool rpc)
     {
         List<ResultSet> results;
         int rowsAffected;
@@ -228,12 +281,15 @@ class TdsSession(TcpClient client, Database database)
             reply.Results(set);
             reply.Done(rpc ? (byte)0xFF : (byte)0xFD, DoneMore | DoneCount, set.Rows.Count);
         }
+        // The rows that the statements changed, if any, under a current command other than SELECT
+        // (0xC1), which the client adds up as the rows affected.
+        ushort counted = rowsAffected >= 0 ? DoneCount : (ushort)0;
         if (!rpc)
         {
-            reply.Done(0xFD, DoneCount, Math.Max(rowsAffected, 0));
+            reply.Done(0xFD, counted, Math.Max(rowsAffected, 0), 0);
             return;
         }
-        reply.Done(0xFF, DoneMore | DoneCount, Math.Max(rowsAffected, 0));
+        reply.Done(0xFF, (ushort)(DoneMore | counted), Math.Max(rowsAffected, 0), 0);
         reply.ReturnStatus();
         reply.Done(0xFE, 0, 0);
     }
@@ -303,11 +359,11 @@ class TdsSession(TcpClient client, Database database)
             buffer.Position = end;
         }
 
-        public void Done(byte token, ushort status, long rowCount)
+        public void Done(byte token, ushort status, long rowCount, ushort command = 0xC1)
         {
             writer.Write(token);
             writer.Write(status);
-            writer.Write((ushort)0xC1);
+            writer.Write(command);
             writer.Write(rowCount);
         }
 
@@ -333,25 +389,39 @@ class TdsSession(TcpClient client, Database database)
             Done(0xFD, DoneError, 0);
         }
 
-        /// <summary>COLMETADATA and ROWs: a column of whole numbers goes as INTN 8, any other as NVARCHAR.</summary>
+        /// <summary>
+        /// COLMETADATA and ROWs. A table's int, bit, datetime, money and uniqueidentifier columns go as
+        /// those types; any other column of whole numbers goes as INTN 8, the rest as NVARCHAR.
+        /// </summary>
         public void Results(ResultSet set)
         {
-            bool[] integer = set.Columns.Select((_, i) => set.Rows.All(row => row[i] is null or long)).ToArray();
+            string[] types = set.Types.Select((type, i) =>
+            {
+                if (type is "bit" or "datetime" or "money" or "uniqueidentifier") return type;
+                if (!set.Rows.All(row => row[i] is null or long)) return "nvarchar";
+                // SQLite also names a whole-number expression, such as last_insert_rowid(), INTEGER.
+                return type == "int" && set.Rows.All(row => row[i] is null or (long and >= int.MinValue and <= int.MaxValue)) ? "int" : "bigint";
+            }).ToArray();
             writer.Write((byte)0x81);
             writer.Write((ushort)set.Columns.Count);
             for (int i = 0; i < set.Columns.Count; i++)
             {
                 writer.Write(0);
                 writer.Write((ushort)0x0001);
-                if (integer[i])
-                {
-                    writer.Write(new byte[] { 0x26, 8 });
-                }
-                else
+                if (types[i] == "nvarchar")
                 {
                     writer.Write((byte)0xE7);
                     writer.Write((ushort)8000);
                     writer.Write(Collation);
+                }
+                else
+                {
+                    // The nullable forms INTN, BITN, DATETIMEN, MONEYN and GUID, with their length.
+                    writer.Write(types[i] switch
+                    {
+                        "int" => new byte[] { 0x26, 4 }, "bigint" => [0x26, 8], "bit" => [0x68, 1],
+                        "datetime" => [0x6F, 8], "money" => [0x6E, 8], _ => [0x24, 16],
+                    });
                 }
                 BVarChar(set.Columns[i]);
             }
@@ -360,23 +430,34 @@ class TdsSession(TcpClient client, Database database)
                 writer.Write((byte)0xD1);
                 for (int i = 0; i < row.Length; i++)
                 {
-                    if (integer[i])
+                    if (row[i] == null)
                     {
-                        writer.Write((byte)(row[i] == null ? 0 : 8));
-                        if (row[i] is long value) writer.Write(value);
+                        if (types[i] == "nvarchar") writer.Write((ushort)0xFFFF); else writer.Write((byte)0);
+                        continue;
                     }
-                    else if (row[i] == null)
+                    string text = Convert.ToString(row[i], CultureInfo.InvariantCulture)!;
+                    byte[] data = types[i] switch
                     {
-                        writer.Write((ushort)0xFFFF);
-                    }
-                    else
-                    {
-                        byte[] text = Encoding.Unicode.GetBytes(Convert.ToString(row[i], CultureInfo.InvariantCulture)!);
-                        writer.Write((ushort)text.Length);
-                        writer.Write(text);
-                    }
+                        "int" => BitConverter.GetBytes(Convert.ToInt32(row[i])),
+                        "bigint" => BitConverter.GetBytes((long)row[i]!),
+                        "bit" => [Convert.ToByte(row[i])],
+                        "datetime" => DateTimeBytes(DateTime.Parse(text, CultureInfo.InvariantCulture)),
+                        // Money is a whole number of ten-thousandths, its high 4 bytes first.
+                        "money" => MoneyBytes((long)(Convert.ToDecimal(row[i], CultureInfo.InvariantCulture) * 10000)),
+                        "uniqueidentifier" => Guid.Parse(text).ToByteArray(),
+                        _ => Encoding.Unicode.GetBytes(text),
+                    };
+                    if (types[i] == "nvarchar") writer.Write((ushort)data.Length); else writer.Write((byte)data.Length);
+                    writer.Write(data);
                 }
             }
         }
+
+        /// <summary>Days since 1900-01-01, then three-hundredths of a second since midnight.</summary>
+        static byte[] DateTimeBytes(DateTime value) =>
+            [.. BitConverter.GetBytes((value.Date - new DateTime(1900, 1, 1)).Days),
+             .. BitConverter.GetBytes((uint)Math.Round(value.TimeOfDay.TotalMilliseconds * 3 / 10))];
+
+        static byte[] MoneyBytes(long value) => [.. BitConverter.GetBytes((int)(value >> 32)), .. BitConverter.GetBytes((uint)value)];
     }
 }

@@ -1,13 +1,14 @@
--- Sample database for the SQL Server stand-in: two tables in SQL Server types.
+-- Sample database for the SQL Server stand-in: two tables in SQL Server types, with columns that
+-- allow NULL and columns that do not, and keys named ID and ProductID.
 CREATE TABLE Customer (
     ID int IDENTITY(1,1) PRIMARY KEY,
-    Name nvarchar(50) NOT NULL,
+    Name nvarchar(50),
     IsVip bit NOT NULL,
-    CreatedAt datetime NOT NULL
+    CreatedAt datetime
 );
 
 CREATE TABLE Product (
-    ID int IDENTITY(1,1) PRIMARY KEY,
+    ProductID int IDENTITY(1,1) PRIMARY KEY,
     Title nvarchar(100) NOT NULL,
     Price money NOT NULL,
     Code uniqueidentifier NOT NULL
