@@ -282,9 +282,9 @@ namespace Model代码生成器
             foreach (string tableName in clbTables.CheckedItems)
             {
                 //sql命令，获取字段
-                string sql = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tablename AND COLUMN_NAME <> 'ID'";
-                // This list leaves out a column named ID, so the generated INSERT column list and
-                // UPDATE SET clause never write it.
+                string sql = "SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tablename AND ORDINAL_POSITION <> 1";
+                // This list leaves out the primary key column (ORDINAL_POSITION 1, as below), so the
+                // generated INSERT column list and UPDATE SET clause never write it.
                 DataTable dt = this.ExecuteDataTable(sql,
                     new SqlParameter("@tablename", tableName));
                 //sql命令，获取主键

@@ -126,6 +126,9 @@ namespace Model代码生成器.Tests
             Assert.Contains("UPDATE Customer SET Name=@Name,IsVip=@IsVip,CreatedAt=@CreatedAt WHERE ID=@ID", dal);
             Assert.Contains("SELECT * FROM Customer WHERE ID=@ID", dal);
             Assert.Contains("model.CreatedAt = (DateTime)row[\"CreatedAt\"];", dal);
+            // Product's key is ProductID: neither INSERT nor SET writes it.
+            Assert.Contains("INSERT INTO Product(Title,Price,Code) VALUES (@Title,@Price,@Code)", Written("DAL/ProductDAL.cs"));
+            Assert.Contains("UPDATE Product SET Title=@Title,Price=@Price,Code=@Code WHERE ProductID=@ProductID", Written("DAL/ProductDAL.cs"));
             Assert.Contains("partial class SqlHelper", Written("DAL/SqlHelper.cs"));
             string bll = Written("BLL/ProductBLL.cs");
             Assert.Contains("namespace Shop.BLL", bll);
