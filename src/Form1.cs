@@ -150,8 +150,9 @@ namespace Model代码生成器
         /// <returns></returns>
         private static string ToSystemType(string dataType)
         {
-            // This mapping is the same as ToNetType. ToModel assigns (type)row[col] to a property
-            // typed by ToNetType, so if the two tables differ the generated DAL will not compile.
+            // This mapping is the same as ToNetType. ToModel assigns
+            // (type)SqlHelper.FromDbValue(row[col]) to a property typed by ToNetType, so if the two
+            // tables differ the generated DAL will not compile.
             switch (dataType)
             {
                 case "int":
@@ -361,9 +362,9 @@ namespace Model代码生成器
                 foreach (string columnName in ColumnNameArray)
                 {
                     string parameterName = "@" + columnName;
-                    // Each parameter takes its value straight from the model property of the same
-                    // name, so the Model class must have a property for every column.
-                    strBuilder.AppendLine("\t\t\t\t,new SqlParameter(\"" + parameterName + "\", model." + columnName + ")");
+                    // Each parameter takes its value from the model property of the same name, null
+                    // as DBNull, so the Model class must have a property for every column.
+                    strBuilder.AppendLine("\t\t\t\t,new SqlParameter(\"" + parameterName + "\", SqlHelper.ToDbValue(model." + columnName + "))");
                 }
                 strBuilder.AppendLine("\t\t\t);");
                 strBuilder.AppendLine("\t\t\treturn Convert.ToInt32(obj);");
@@ -397,7 +398,7 @@ namespace Model代码生成器
                 // named in the WHERE clause is also added.
                 foreach (string columnName in ColumnNameArray2)
                 {
-                    strBuilder.AppendLine("\t\t\t\t, new SqlParameter(\"@" + columnName + "\", model." + columnName + ")");
+                    strBuilder.AppendLine("\t\t\t\t, new SqlParameter(\"@" + columnName + "\", SqlHelper.ToDbValue(model." + columnName + "))");
                 }
                 strBuilder.AppendLine("\t\t\t);");
                 strBuilder.AppendLine("\t\t\treturn rows > 0;");
@@ -430,7 +431,12 @@ namespace Model代码生成器
                 {
                     string columnName = (string)row["COLUMN_NAME"];
                     string systemType = ToSystemType((string)row["DATA_TYPE"]);
-                    strBuilder.AppendLine("\t\t\tmodel." + columnName + " = (" + systemType + ")row[\"" + columnName + "\"];");
+                    // A column that allows NULL is read as the nullable type that CreateModel gives it.
+                    if ((string)row["IS_NULLABLE"] == "YES" && systemType != "string" && systemType != "object")
+                    {
+                        systemType += "?";
+                    }
+                    strBuilder.AppendLine("\t\t\tmodel." + columnName + " = (" + systemType + ")SqlHelper.FromDbValue(row[\"" + columnName + "\"]);");
                 }
                 strBuilder.AppendLine("\t\t\treturn model;");
                 strBuilder.AppendLine("\t\t}");
@@ -528,15 +534,14 @@ namespace Model代码生成器
             strBuilderSqlHelper.AppendLine("");
             strBuilderSqlHelper.AppendLine("\t\tpublic static SqlDataReader ExecuteDataReader(string cmdText, params SqlParameter[] parameters)");
             strBuilderSqlHelper.AppendLine("\t\t{");
-            strBuilderSqlHelper.AppendLine("\t\t\tusing (SqlConnection conn = new SqlConnection(connstr))");
+            // The connection stays open for the returned reader, which closes it when it is closed.
+            strBuilderSqlHelper.AppendLine("\t\t\tSqlConnection conn = new SqlConnection(connstr);");
+            strBuilderSqlHelper.AppendLine("\t\t\tconn.Open();");
+            strBuilderSqlHelper.AppendLine("\t\t\tusing (SqlCommand cmd = conn.CreateCommand())");
             strBuilderSqlHelper.AppendLine("\t\t\t{");
-            strBuilderSqlHelper.AppendLine("\t\t\t\tconn.Open();");
-            strBuilderSqlHelper.AppendLine("\t\t\t\tusing (SqlCommand cmd = conn.CreateCommand())");
-            strBuilderSqlHelper.AppendLine("\t\t\t\t{");
-            strBuilderSqlHelper.AppendLine("\t\t\t\t\tcmd.CommandText = cmdText;");
-            strBuilderSqlHelper.AppendLine("\t\t\t\t\tcmd.Parameters.AddRange(parameters);");
-            strBuilderSqlHelper.AppendLine("\t\t\t\t\treturn cmd.ExecuteReader(CommandBehavior.CloseConnection);");
-            strBuilderSqlHelper.AppendLine("\t\t\t\t}");
+            strBuilderSqlHelper.AppendLine("\t\t\t\tcmd.CommandText = cmdText;");
+            strBuilderSqlHelper.AppendLine("\t\t\t\tcmd.Parameters.AddRange(parameters);");
+            strBuilderSqlHelper.AppendLine("\t\t\t\treturn cmd.ExecuteReader(CommandBehavior.CloseConnection);");
             strBuilderSqlHelper.AppendLine("\t\t\t}");
             strBuilderSqlHelper.AppendLine("\t\t}");
             // These helpers turn DBNull into null and null into DBNull, in the two directions.
@@ -602,6 +607,11 @@ namespace Model代码生成器
                 {
                     string columnName = (string)row["COLUMN_NAME"];
                     string netType = ToNetType((string)row["DATA_TYPE"]);
+                    // A column that allows NULL gets a nullable property, such as int? or DateTime?.
+                    if ((string)row["IS_NULLABLE"] == "YES" && netType != "string" && netType != "object")
+                    {
+                        netType += "?";
+                    }
                     strBuilder.AppendLine("\t\tpublic " + netType + " " + columnName + " { get; set; }");
                 }
                 strBuilder.AppendLine("\t}");

@@ -1,6 +1,10 @@
 using System;
+using System.CodeDom.Compiler;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Microsoft.CSharp;
 using System.Windows.Forms;
 using Xunit;
 using static Model代码生成器.Tests.FormDriver;
@@ -115,8 +119,10 @@ namespace Model代码生成器.Tests
             string model = Written("Model/Customer.cs");
             Assert.Contains("namespace Shop.Model", model);
             Assert.Contains("public int ID { get; set; }", model);
+            Assert.Contains("public string Name { get; set; }", model);
             Assert.Contains("public bool IsVip { get; set; }", model);
-            Assert.Contains("public DateTime CreatedAt { get; set; }", model);
+            // CreatedAt allows NULL.
+            Assert.Contains("public DateTime? CreatedAt { get; set; }", model);
             Assert.Contains("public decimal Price { get; set; }", Written("Model/Product.cs"));
             Assert.Contains("public Guid Code { get; set; }", Written("Model/Product.cs"));
             string dal = Written("DAL/CustomerDAL.cs");
@@ -125,7 +131,7 @@ namespace Model代码生成器.Tests
             Assert.Contains("DELETE FROM Customer WHERE ID = @id", dal);
             Assert.Contains("UPDATE Customer SET Name=@Name,IsVip=@IsVip,CreatedAt=@CreatedAt WHERE ID=@ID", dal);
             Assert.Contains("SELECT * FROM Customer WHERE ID=@ID", dal);
-            Assert.Contains("model.CreatedAt = (DateTime)row[\"CreatedAt\"];", dal);
+            Assert.Contains("model.CreatedAt = (DateTime?)SqlHelper.FromDbValue(row[\"CreatedAt\"]);", dal);
             // Product's key is ProductID: neither INSERT nor SET writes it.
             Assert.Contains("INSERT INTO Product(Title,Price,Code) VALUES (@Title,@Price,@Code)", Written("DAL/ProductDAL.cs"));
             Assert.Contains("UPDATE Product SET Title=@Title,Price=@Price,Code=@Code WHERE ProductID=@ProductID", Written("DAL/ProductDAL.cs"));
@@ -134,6 +140,61 @@ namespace Model代码生成器.Tests
             Assert.Contains("namespace Shop.BLL", bll);
             Assert.Contains("return new ProductDAL().Get(id);", bll);
             Assert.Contains("<add name=\"conStr\" connectionString=\"" + StandIn + "\" />", Written("App.config"));
+        }
+
+        [Fact]
+        public void Generate_TheWrittenDataAccessCodeRunsWithTheWrittenAppConfig()
+        {
+            ConnectAndCheckAllTables();
+            Get<TextBox>(form, "txtNamespace").Text = "Shop";
+            Get<TextBox>(form, "txtFolderPath").Text = folder;
+            Get<CheckBox>(form, "cbModel").Checked = Get<CheckBox>(form, "cbDAL").Checked = true;
+            Click(Get<Button>(form, "btnCreateCodeFile"), Press("Yes"), Press("No"));
+
+            var compiled = new CSharpCodeProvider().CompileAssemblyFromFile(
+                new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.Data.dll", "System.Xml.dll", "System.Configuration.dll" }, Path.Combine(folder, "Shop.dll")),
+                Directory.GetFiles(folder, "*.cs", SearchOption.AllDirectories));
+            Assert.Empty(compiled.Errors);
+            var domain = AppDomain.CreateDomain("written code", null,
+                new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Path.Combine(folder, "App.config") });
+            try
+            {
+                domain.SetData("assembly", compiled.PathToAssembly);
+                domain.DoCallBack(UseTheWrittenCustomerDAL);
+                // A customer added with a null Name and CreatedAt is read back with nulls, updated, and
+                // read through ExecuteDataReader.
+                Assert.Equal("Name null, CreatedAt null, IsVip False, updated True; reader: True, Name null", domain.GetData("seen"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>Runs in an application domain whose configuration is the written App.config; puts what it sees in "seen".</summary>
+        static void UseTheWrittenCustomerDAL()
+        {
+            Assembly written = Assembly.LoadFrom((string)AppDomain.CurrentDomain.GetData("assembly"));
+            Type customer = written.GetType("Shop.Model.Customer"), dal = written.GetType("Shop.DAL.CustomerDAL");
+            object customerDAL = Activator.CreateInstance(dal);
+            Func<object, string, object> property = (model, name) => customer.GetProperty(name).GetValue(model) ?? "null";
+
+            object added = Activator.CreateInstance(customer);
+            customer.GetProperty("IsVip").SetValue(added, true);
+            int id = (int)dal.GetMethod("AddNew").Invoke(customerDAL, new[] { added });
+            object read = dal.GetMethod("Get").Invoke(customerDAL, new object[] { id });
+            customer.GetProperty("IsVip").SetValue(read, false);
+            object updated = dal.GetMethod("Update").Invoke(customerDAL, new[] { read });
+            read = dal.GetMethod("Get").Invoke(customerDAL, new object[] { id });
+            string seen = string.Format("Name {0}, CreatedAt {1}, IsVip {2}, updated {3}", property(read, "Name"), property(read, "CreatedAt"), property(read, "IsVip"), updated);
+
+            var parameters = new[] { new SqlParameter("@id", id) };
+            using (var reader = (SqlDataReader)written.GetType("Shop.DAL.SqlHelper").GetMethod("ExecuteDataReader")
+                .Invoke(null, new object[] { "SELECT Name FROM Customer WHERE ID = @id", parameters }))
+            {
+                seen += string.Format("; reader: {0}, Name {1}", reader.Read(), reader.IsDBNull(0) ? "null" : reader.GetString(0));
+            }
+            AppDomain.CurrentDomain.SetData("seen", seen);
         }
 
         [Fact]
