@@ -53,6 +53,7 @@ namespace Model代码生成器
             // INFORMATION_SCHEMA.TABLES lists views as well as base tables, so views also appear
             // in the list.
             DataTable dt = this.ExecuteDataTable(sql);//调用查询数据表方法
+            this.clbTables.Items.Clear();
             //遍历所有数据表，并插入到列表中
             foreach (DataRow row in dt.Rows)
             {
@@ -310,6 +311,11 @@ namespace Model代码生成器
                 // ColumnNameArray2 holds ID, Name and Age, and the key name is ID.
                 string[] ColumnNameArray2 = new string[dt3.Rows.Count];
                 //主键名称
+                // No key column came back, because the query failed or the table is gone: skip it.
+                if (dt2.Rows.Count == 0)
+                {
+                    continue;
+                }
                 string PrimaryKeyName = (string)dt2.Rows[0]["COLUMN_NAME"];
                 //遍历所有字段，将其存入数组中
                 for (int i = 0; i < dt.Rows.Count; i++)
