@@ -4,8 +4,8 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Microsoft.CSharp;
 using System.Windows.Forms;
+using Microsoft.CSharp;
 using Xunit;
 using static Model代码生成器.Tests.FormDriver;
 
