@@ -78,7 +78,7 @@ namespace Model代码生成器
             this.btnCreateCodeFile.TabIndex = 6;
             this.btnCreateCodeFile.Text = "生成代码文件";
             this.btnCreateCodeFile.UseVisualStyleBackColor = true;
-            this.btnCreateCodeFile.Click += new System.EventHandler(this.btnCreateBLL_Click);
+            this.btnCreateCodeFile.Click += new System.EventHandler(this.btnCreateCodeFile_Click);
             // 
             // txtNamespace
             // 

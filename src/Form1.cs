@@ -661,7 +661,7 @@ namespace Model代码生成器
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnCreateBLL_Click(object sender, EventArgs e)
+        private void btnCreateCodeFile_Click(object sender, EventArgs e)
         {
             //判断命名空间和存储路径是否为空
             if (string.IsNullOrEmpty(txtNamespace.Text) || string.IsNullOrEmpty(txtFolderPath.Text))
