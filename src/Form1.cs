@@ -101,8 +101,7 @@ namespace Model代码生成器
                 catch//防止连接数据库报错
                 {
                     MessageBox.Show("暂时无法连接数据库，请检查数据库连接字符串是否正确！");
-                    DataTable dt = new DataTable();
-                    return dt;
+                    return new DataTable();
                 }
             }
         }
