@@ -307,8 +307,8 @@ namespace Model代码生成器
                 //获取字段名
                 string[] ColumnNameArray = new string[dt.Rows.Count];
                 // Example for a table User(ID, Name, Age): ColumnNameArray holds Name and Age,
-                // ColumnNameArray2 holds ID, Name and Age, and the key name is ID.
-                string[] ColumnNameArray2 = new string[dt3.Rows.Count];
+                // AllColumnNameArray holds ID, Name and Age, and the key name is ID.
+                string[] AllColumnNameArray = new string[dt3.Rows.Count];
                 //主键名称
                 // No key column came back, because the query failed or the table is gone: skip it.
                 if (dt2.Rows.Count == 0)
@@ -328,7 +328,7 @@ namespace Model代码生成器
                 {
                     DataRow row = dt3.Rows[i];
                     string columnName = (string)row["COLUMN_NAME"];
-                    ColumnNameArray2[i] = columnName;
+                    AllColumnNameArray[i] = columnName;
                 }
                 //新建带参数的字段数组
                 var ColumnNameParametersArray = new string[dt.Rows.Count];
@@ -384,24 +384,24 @@ namespace Model代码生成器
 
                 strBuilder.AppendLine("");
                 //为更新方法遍历生成带参数的字段
-                string[] updateColumnsArray3 = new string[dt.Rows.Count];
+                string[] updateColumnsArray = new string[dt.Rows.Count];
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     DataRow row = dt.Rows[i];
                     string columnName = (string)row["COLUMN_NAME"];
                     // Example: the column Name becomes "Name=@Name".
-                    updateColumnsArray3[i] = columnName + "=@" + columnName;
+                    updateColumnsArray[i] = columnName + "=@" + columnName;
                 }
                 strBuilder.AppendLine("\t\tpublic bool Update(" + tableName + " model)");
                 strBuilder.AppendLine("\t\t{");
                 // For the User example this emits "UPDATE User SET Name=@Name,Age=@Age WHERE
                 // ID=@ID".
-                strBuilder.AppendLine("\t\t\tstring sql = \"UPDATE " + tableName + " SET " + string.Join(",", updateColumnsArray3) + " WHERE " + PrimaryKeyName + "=@" + PrimaryKeyName + "\";");
+                strBuilder.AppendLine("\t\t\tstring sql = \"UPDATE " + tableName + " SET " + string.Join(",", updateColumnsArray) + " WHERE " + PrimaryKeyName + "=@" + PrimaryKeyName + "\";");
                 strBuilder.AppendLine("\t\t\tint rows = SqlHelper.ExecuteNonQuery(sql");
 
                 // Loops over every column, not only the SET columns, so that the @key parameter
                 // named in the WHERE clause is also added.
-                foreach (string columnName in ColumnNameArray2)
+                foreach (string columnName in AllColumnNameArray)
                 {
                     strBuilder.AppendLine("\t\t\t\t, new SqlParameter(\"@" + columnName + "\", SqlHelper.ToDbValue(model." + columnName + "))");
                 }
