@@ -177,6 +177,25 @@ namespace Model代码生成器
         }
 
         /// <summary>
+        /// 
+        /// 方法，允许NULL的列使用可空类型
+        /// 
+        /// </summary>
+        /// <param name="typeName"></param>
+        /// <param name="column">A row of INFORMATION_SCHEMA.COLUMNS.</param>
+        /// <returns></returns>
+        private static string ToNullableWhereAllowed(string typeName, DataRow column)
+        {
+            // A value type of a column that allows NULL becomes nullable, such as int? or DateTime?.
+            // CreateModel and ToModel both use this, so the property and its cast stay the same type.
+            if ((string)column["IS_NULLABLE"] == "YES" && typeName != "string" && typeName != "object")
+            {
+                return typeName + "?";
+            }
+            return typeName;
+        }
+
+        /// <summary>
         /// The designer subscribes Load to this handler. Removing the method also requires removing
         /// that subscription.
         /// </summary>
@@ -436,11 +455,8 @@ namespace Model代码生成器
                 {
                     string columnName = (string)row["COLUMN_NAME"];
                     string systemType = ToSystemType((string)row["DATA_TYPE"]);
-                    // A column that allows NULL is read as the nullable type that CreateModel gives it.
-                    if ((string)row["IS_NULLABLE"] == "YES" && systemType != "string" && systemType != "object")
-                    {
-                        systemType += "?";
-                    }
+                    // Read as the same nullable type that CreateModel gives the property.
+                    systemType = ToNullableWhereAllowed(systemType, row);
                     strBuilder.AppendLine("\t\t\tmodel." + columnName + " = (" + systemType + ")SqlHelper.FromDbValue(row[\"" + columnName + "\"]);");
                 }
                 strBuilder.AppendLine("\t\t\treturn model;");
@@ -612,11 +628,7 @@ namespace Model代码生成器
                 {
                     string columnName = (string)row["COLUMN_NAME"];
                     string netType = ToNetType((string)row["DATA_TYPE"]);
-                    // A column that allows NULL gets a nullable property, such as int? or DateTime?.
-                    if ((string)row["IS_NULLABLE"] == "YES" && netType != "string" && netType != "object")
-                    {
-                        netType += "?";
-                    }
+                    netType = ToNullableWhereAllowed(netType, row);
                     strBuilder.AppendLine("\t\tpublic " + netType + " " + columnName + " { get; set; }");
                 }
                 strBuilder.AppendLine("\t}");
